@@ -1,0 +1,26 @@
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+/// <summary>
+/// 选择题的部件
+/// </summary>
+public class OptionInfo : MonoBehaviour
+{
+    Toggle toggle;
+    TMP_Text MP_Text;
+    private void Awake()
+    {
+        MP_Text = GetComponentInChildren<TMP_Text>();
+        toggle = GetComponent<Toggle>();
+    }
+
+    /// <summary>
+    /// Sets the toggle and its label together; Awake must have run first, or both cached references
+    /// are still null.
+    /// </summary>
+    public void SetOptionInfo(bool isChoose ,string content)
+    {
+        this.toggle.isOn = isChoose;
+        MP_Text.text = content;
+    }
+}
