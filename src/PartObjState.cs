@@ -1,0 +1,12 @@
+/// <summary>
+/// 部件的显示状态
+/// </summary>
+public enum PartObjState
+{
+    Normal,
+    OnPartDetail,
+    OnEquipt,
+    Hover,
+    HasEquipt,
+    OnIsNotDetail
+}
