@@ -80,6 +80,7 @@ namespace UnityEngine
             return c;
         }
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
         public void SetActive(bool value)
         {
