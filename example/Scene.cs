@@ -212,7 +212,7 @@ public class Scene
         camObj.tag = "MainCamera";
         camObj.AddComponent<Camera>();
         var start = Make("摄像机起点"); roots.Add(start);
-        start.transform.position = new Vector3(40, 20, 50);
+        start.transform.position = new Vector3(50, 30, 30);
         Face(start, new Vector3(0, 15, 0));
         var smooth = camObj.AddComponent<SmoothMovement>();
         smooth.startPos = start.transform;

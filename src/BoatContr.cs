@@ -24,9 +24,9 @@ public class BoatContr : MonoBehaviour
 
         // 前后移动逻辑
         Vector3 forwardMovement = transform.forward * moveForward;
-        // The force is applied every frame with no deltaTime scaling and no use of paddleForce, so
-        // thrust depends on frame rate.
-        boatRigidbody.AddForce(forwardMovement);
+        // The force is applied every frame with no deltaTime scaling, so thrust depends on frame
+        // rate.
+        boatRigidbody.AddForce(forwardMovement * paddleForce);
 
         // 转向逻辑
         transform.Rotate(0, turn * Time.deltaTime * rotateForce, 0);

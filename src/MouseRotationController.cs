@@ -36,7 +36,7 @@ public class MouseRotationController : MonoBehaviour
             float rotationX = Input.GetAxis("Mouse X") * rotationSpeed * Time.deltaTime;
 
             float rotationY = Input.GetAxis("Mouse Y") * rotationSpeed * Time.deltaTime;
-            transform.Rotate(Vector3.up, -rotationX);
+            transform.Rotate(Vector3.up, -rotationX, Space.World);
 
             transform.Rotate(Vector3.right, rotationY, Space.Self);
         }

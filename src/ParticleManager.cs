@@ -96,9 +96,8 @@ public class ParticleManager : MonoBehaviour
 
         Quaternion rotation_girls = Quaternion.Euler(0, _angle, 0);
 
-        // The parent rotation is applied on top of a forward vector that is already in world
-        // space, so the offset includes that rotation twice.
-        Vector3 newposition = rotatePs[0].transform.position + fatherrotation * rotation_girls * rotatePs[0].transform.forward * length;
+        // The emitter's rotation is applied once, to its local forward turned by the angle.
+        Vector3 newposition = rotatePs[0].transform.position + fatherrotation * rotation_girls * Vector3.forward * length;
 
         speedP.transform.position = newposition;
 

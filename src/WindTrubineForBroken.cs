@@ -41,6 +41,11 @@ public class WindTrubineForBroken : MonoBehaviour
 
     public BrokenBladeContr[] brokenBladeContrs;
 
+    private UnityAction fallDownAction;
+    private UnityAction fireAction;
+    private UnityAction bladeBrokenAction;
+    private UnityAction allFallDownAction;
+
     /// <summary>
     /// Start poses are stored in Awake so ResetAll in OnEnable already has values to restore.
     /// </summary>
@@ -60,23 +65,27 @@ public class WindTrubineForBroken : MonoBehaviour
     {
         ResetAll();
         EventManager.StartListening("风力机触地", OnFallDown);
-        EventManager.StartListening("基础事故", () => 
-        OnBeforeExcuteBroken(StartFallDown));
-        EventManager.StartListening("机舱着火", () => 
-        OnBeforeExcuteBroken(OnFire));
-        EventManager.StartListening("叶片事故", () => 
-        OnBeforeExcuteBroken(OnBladeBroken));
-        EventManager.StartListening("塔筒事故", () => 
-        OnBeforeExcuteBroken(OnAllFallDown));
+        // 委托只创建一次，OnDisable 才能移除同一个实例
+        if (fallDownAction == null)
+        {
+            fallDownAction = () => OnBeforeExcuteBroken(StartFallDown);
+            fireAction = () => OnBeforeExcuteBroken(OnFire);
+            bladeBrokenAction = () => OnBeforeExcuteBroken(OnBladeBroken);
+            allFallDownAction = () => OnBeforeExcuteBroken(OnAllFallDown);
+        }
+        EventManager.StartListening("基础事故", fallDownAction);
+        EventManager.StartListening("机舱着火", fireAction);
+        EventManager.StartListening("叶片事故", bladeBrokenAction);
+        EventManager.StartListening("塔筒事故", allFallDownAction);
 
     }
     private void OnDisable()
     {
         EventManager.StopListening("风力机触地", OnFallDown);
-        EventManager.StopListening("基础事故", () => OnBeforeExcuteBroken(StartFallDown));
-        EventManager.StopListening("机舱着火", () => OnBeforeExcuteBroken(OnFire));
-        EventManager.StopListening("叶片事故", () => OnBeforeExcuteBroken(OnBladeBroken));
-        EventManager.StopListening("塔筒事故", () => OnBeforeExcuteBroken(OnAllFallDown));
+        EventManager.StopListening("基础事故", fallDownAction);
+        EventManager.StopListening("机舱着火", fireAction);
+        EventManager.StopListening("叶片事故", bladeBrokenAction);
+        EventManager.StopListening("塔筒事故", allFallDownAction);
 
     }
     // Start is called before the first frame update
