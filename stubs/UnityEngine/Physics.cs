@@ -86,6 +86,7 @@ namespace UnityEngine
                     rb.velocity += rb.force / rb.mass * dt + (rb.useGravity ? gravity * dt : Vector3.zero);
                     rb.transform.position += rb.velocity * dt;
                 }
+                else rb.velocity = Vector3.zero;
                 rb.force = Vector3.zero;
             }
             touching.RemoveWhere(p => !p.Item1 || !p.Item2 || !Overlap(p.Item1, p.Item2, Skin));
