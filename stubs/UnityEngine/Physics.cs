@@ -57,8 +57,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public float distance { get; internal set; }
-        public Vector3 point { get; internal set; }
     }
 
     public static class Physics
@@ -156,7 +154,7 @@ namespace UnityEngine
                 }
                 if (miss || inside || tmin > best) continue;
                 best = tmin;
-                hit = new RaycastHit { collider = c, distance = tmin, point = ray.origin + ray.direction * tmin };
+                hit = new RaycastHit { collider = c };
             }
             return hit.collider != null;
         }
