@@ -45,8 +45,9 @@ public class Host
         output.WriteLine("> " + line);
         var a = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         string cmd = a[0];
-        GameObject target = a.Length > 1 && cmd != "wait" && cmd != "key" && cmd != "move" && cmd != "look" && cmd != "scroll" ? Find(a[1]) : null;
-        if (target == null && a.Length > 1 && cmd != "wait" && cmd != "key" && cmd != "move" && cmd != "look" && cmd != "scroll")
+        bool named = a.Length > 1 && !new[] { "wait", "key", "move", "look", "scroll" }.Contains(cmd);
+        GameObject target = named ? Find(a[1]) : null;
+        if (named && target == null)
         {
             output.WriteLine("unknown object: " + a[1]);
             return true;
