@@ -24,6 +24,7 @@ public class Host
         this.output = output;
         EngineLoop.Clear();
         scene = new Scene();
+        Frames(FrameTime); // 第一帧：Start 已运行，封面显示
     }
 
     public GameObject Find(string name) =>

@@ -271,8 +271,9 @@ public class JobTests : SceneTest
     public void Job13_CurveParticles()
     {
         var ps = Get<ParticleSystem>("粒子曲线");
+        int before = ps.emitted;
         Run("wait 1");
-        Assert.Equal(50, ps.emitted);
+        Assert.Equal(50, ps.emitted - before);
         // 控制点 (-20,5,0) (-15,15,0) (-10,5,0): x = -20 + 10t, y = 5 + 20t(1 - t)
         Vector3 p = ps.lastEmitPosition;
         float t = (p.x + 20) / 10;
