@@ -14,7 +14,7 @@ namespace UnityEngine
         internal static readonly List<(Object obj, float at)> pendingDestroys = new List<(Object, float)>();
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
-        /// <summary>Runs one frame: physics, Start, Update, coroutines, LateUpdate, then due destroys.</summary>
+        /// <summary>Runs one frame: Start, physics, Update, coroutines, LateUpdate, then due destroys.</summary>
         public static void RunFrame(float deltaTime)
         {
             Time.deltaTime = deltaTime;
