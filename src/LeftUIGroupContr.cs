@@ -38,6 +38,8 @@ public class LeftUIGroupContr : MonoBehaviour
                     buttonGroup.btnNormal.GetComponent<BaseButtonContr>().SetState(true);
                 }
             }
+            else
+                buttonGroup.isOpen = false;
         }
     }
 

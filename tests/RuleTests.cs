@@ -58,6 +58,8 @@ public class RuleTests : SceneTest
         Assert.True(Shown("实验原理") && !Shown("风力机介绍"));
         Run("click 实验");
         Assert.False(Shown("实验原理"));
+        Run("click 风力机认知");
+        Assert.True(Shown("风力机介绍"));
 
         Run("click 海上风力机场景按钮", "click 陆地风力机场景按钮");
         var selected = new[] { "实验场景按钮", "海上风力机场景按钮", "陆地风力机场景按钮" }.Where(n => Get<BaseButtonContr>(n).onSelected);
