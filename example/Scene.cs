@@ -105,7 +105,7 @@ public class Scene
         var blades = new List<PartObj>();
         for (int i = 0; i < 3; i++) blades.Add(Part(Make("叶片" + (i + 1), wheel, bladeAt[i]), "叶片", new Vector3(1, 8, 1)));
         var axis = Make("轴", turbine, new Vector3(0, 21, 3.5f));
-        axis.transform.localRotation = Quaternion.Euler(90, 0, 0);
+        axis.transform.rotation = Quaternion.Euler(90, 0, 0);
         wt.wheel = wheel.transform; wt.axisObj = axis.transform;
         wt.box = box.transform; wt.boxAxisObj = Make("机箱轴", turbine, new Vector3(0, 21, 0)).transform;
         PartObj[] PartsOf(string partOf) => parts.FindAll(p => p.partOfName == partOf).ToArray();
@@ -127,7 +127,7 @@ public class Scene
         up.AddComponent<UpPartContr>();
         var bwheel = Make("事故风轮", up, new Vector3(0, 0, 3.5f));
         var baxis = Make("事故轴", up, new Vector3(0, 0, 3.5f));
-        baxis.transform.localRotation = Quaternion.Euler(90, 0, 0);
+        baxis.transform.rotation = Quaternion.Euler(90, 0, 0);
         wb.upRb = upRb; wb.downRb = downRb; wb.outside = outside;
         wb.upPart = up.transform; wb.downPart = down.transform; wb.mainPart = outside.transform;
         wb.wheel = bwheel.transform; wb.axisObj = baxis.transform;

@@ -128,7 +128,10 @@ public class JobTests : SceneTest
         Assert.True(Shown("事故风力机") && !Shown("风力机"));
         Run("click 风速选项卡");
         Assert.True(Shown("风力机") && !Shown("事故风力机"));
-        Run("slider 风速滑条 5");
+        var blade = Obj("叶片1").transform;
+        Vector3 start = blade.position;
+        Run("slider 风速滑条 5", "wait 1");
+        Assert.True(System.Math.Abs(blade.position.x - start.x) < 0.01f && (blade.position - start).magnitude > 1);
         Assert.Equal(5f, line.main.simulationSpeed);
         Assert.Equal("5级", Get<TMP_Text>("风速标签").text);
         Assert.Equal(20f, Get<WindTurbineContr>("风力机").rotateSpeed);
