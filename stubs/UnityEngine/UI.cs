@@ -1,5 +1,5 @@
 // Stand-in for Unity's events and UI (UnityEngine.Events, UnityEngine.UI, UnityEngine.EventSystems,
-// TMPro), and empty namespaces the scripts name in `using` lines. Nothing is drawn.
+// TMPro), and one placeholder type in each namespace the scripts name only in `using` lines. Nothing is drawn.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
