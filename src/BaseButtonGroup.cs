@@ -3,7 +3,7 @@ using UnityEngine;
 public class BaseButtonGroup : MonoBehaviour
 {
 
-    BaseButtonContr[] buttonStateContrs;
+    BaseButtonContr[] buttonStateContrs = new BaseButtonContr[0];
 
     BaseButtonContr currentContr;
     public  string defalutButton;

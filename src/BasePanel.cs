@@ -18,6 +18,8 @@ public abstract class BasePanel : MonoBehaviour
     //第一版本的设置原因是，把当前物体关闭时，使用getcompoennt获取不到组件
 
     public BasePanel[] childPanels;
+    // 记下每个子面板名称注册的委托，关闭时才能移除同一个实例
+    private readonly Dictionary<string, UnityAction> childListeners = new Dictionary<string, UnityAction>();
     // 切换子面板，同一级面板默认删除，再进行添加面板
     public void SwitchChildPanelByName(string _panelName)
     {
@@ -82,20 +84,20 @@ public abstract class BasePanel : MonoBehaviour
         // 监听所有子面板名称的事件触发，实现可以切换选项卡的功能
         foreach (BasePanel panel in childPanels)
         {
-            EventManager.StartListening(panel.panelName, () => SwitchChildPanelByName(panel.panelName));
+            EventManager.StartListening(panel.panelName, childListeners[panel.panelName] = () => SwitchChildPanelByName(panel.panelName));
         }
         Debug.Log("PanelName"+panelName);
 
     }
     /// <summary>
-    /// These lambdas are new instances, so removal may not match the handlers added in OnEnable.
+    /// Removes the delegates that OnEnable stored under each child panel name.
     /// </summary>
     protected virtual void OnDisable()
     {
         // 移除所有子面板名称的事件触发，关闭物体后，不可以触发这些面板的打开
         foreach (BasePanel panel in childPanels)
         {
-            EventManager.StopListening(panel.panelName, () => SwitchChildPanelByName(panel.panelName));
+            EventManager.StopListening(panel.panelName, childListeners[panel.panelName]);
         }
     }
     // Start is called before the first frame update

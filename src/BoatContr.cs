@@ -24,9 +24,9 @@ public class BoatContr : MonoBehaviour
 
         // 前后移动逻辑
         Vector3 forwardMovement = transform.forward * moveForward;
-        // The force is applied every frame with no deltaTime scaling, so thrust depends on frame
-        // rate.
-        boatRigidbody.AddForce(forwardMovement * paddleForce);
+        // Each frame adds the impulse of paddleForce over that frame, so thrust does not depend on
+        // frame rate.
+        boatRigidbody.AddForce(forwardMovement * paddleForce * Time.deltaTime, ForceMode.Impulse);
 
         // 转向逻辑
         transform.Rotate(0, turn * Time.deltaTime * rotateForce, 0);

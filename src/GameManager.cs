@@ -1,5 +1,7 @@
 using RayFire;
+using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.Playables;
 using UnityEngine.SceneManagement;
 
@@ -29,6 +31,9 @@ public class GameManager : BaseManager<GameManager>
     public GameObject normalWindTrubine;
 
     public GameObject brokenWindTrubine;
+
+    // 记下每个事件注册的委托，OnDisable 才能移除同一个实例
+    private readonly Dictionary<string, UnityAction> listeners = new Dictionary<string, UnityAction>();
 
 
     // Start is called before the first frame update
@@ -63,39 +68,37 @@ public class GameManager : BaseManager<GameManager>
 
     private void OnEnable()
     {
-        EventManager.StartListening("游戏开始", () => LoadScene("实验场景"));                  //实验场景
+        EventManager.StartListening("游戏开始", listeners["游戏开始"] = () => LoadScene("实验场景"));                  //实验场景
 
-        EventManager.StartListening("实验场景", () => LoadScene("实验场景"));
+        EventManager.StartListening("实验场景", listeners["实验场景"] = () => LoadScene("实验场景"));
 
-        EventManager.StartListening("海上风力机场景", () => LoadScene("海上风力机场景"));
+        EventManager.StartListening("海上风力机场景", listeners["海上风力机场景"] = () => LoadScene("海上风力机场景"));
 
-        EventManager.StartListening("陆地风力机场景", () => LoadScene("陆地风力机场景"));
+        EventManager.StartListening("陆地风力机场景", listeners["陆地风力机场景"] = () => LoadScene("陆地风力机场景"));
 
-        EventManager.StartListening("切换场景", () => SwitchScene(loadTargetSceneName));
+        EventManager.StartListening("切换场景", listeners["切换场景"] = () => SwitchScene(loadTargetSceneName));
 
-        EventManager.StartListening("切换正常风力机", () => SwitchWindTrubine(true));
+        EventManager.StartListening("切换正常风力机", listeners["切换正常风力机"] = () => SwitchWindTrubine(true));
 
-        EventManager.StartListening("切换事故风力机", () => SwitchWindTrubine(false));
+        EventManager.StartListening("切换事故风力机", listeners["切换事故风力机"] = () => SwitchWindTrubine(false));
 
     }
 
     private void OnDisable()
     {
-        // Each of these lambdas is a new delegate, so RemoveListener will not match the ones added
-        // in OnEnable.
-        EventManager.StopListening("游戏开始", () => LoadScene("实验场景"));                  //实验场景
+        EventManager.StopListening("游戏开始", listeners["游戏开始"]);                  //实验场景
 
-        EventManager.StopListening("实验场景", () => LoadScene("实验场景"));
+        EventManager.StopListening("实验场景", listeners["实验场景"]);
 
-        EventManager.StopListening("海上风力机场景", () => LoadScene("海上风力机场景"));
+        EventManager.StopListening("海上风力机场景", listeners["海上风力机场景"]);
 
-        EventManager.StopListening("陆地风力机场景", () => LoadScene("陆地风力机场景"));
+        EventManager.StopListening("陆地风力机场景", listeners["陆地风力机场景"]);
 
-        EventManager.StopListening("切换场景", () => SwitchScene(loadTargetSceneName));
+        EventManager.StopListening("切换场景", listeners["切换场景"]);
 
-        EventManager.StopListening("切换正常风力机", () => SwitchWindTrubine(true));
+        EventManager.StopListening("切换正常风力机", listeners["切换正常风力机"]);
 
-        EventManager.StopListening("切换事故风力机", () => SwitchWindTrubine(false));
+        EventManager.StopListening("切换事故风力机", listeners["切换事故风力机"]);
     }
 
     /// <summary>

@@ -24,7 +24,7 @@ public class GroundCheck : MonoBehaviour
     void LateUpdate()
     {
 		// Fire raycast down to detect ground
-		var grounded = Physics.Raycast(RaycastOrigin, Vector3.down, distanceThreshold*2);
+		var grounded = Physics.Raycast(RaycastOrigin, Vector3.down, RaycastDistance);
         if (grounded && !isGrounded) // False -> True
             Grounded?.Invoke();
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -10,18 +11,20 @@ public class PartObj : MonoBehaviour
     private float HoverTime;
     private MeshRenderer meshRenderer;
     public PartObjState partObjState;
+    // 记下每个事件注册的委托，OnDisable 才能移除同一个实例
+    private readonly Dictionary<string, UnityAction> listeners = new Dictionary<string, UnityAction>();
 
     private void OnEnable()
     {
         // 订阅事件
-        EventManager.StartListening("组装风力机", () => SetPartObjState(PartObjState.OnEquipt));
-        EventManager.StartListening("离开组装风力机", () => SetPartObjState(PartObjState.Normal));
+        EventManager.StartListening("组装风力机", listeners["组装风力机"] = () => SetPartObjState(PartObjState.OnEquipt));
+        EventManager.StartListening("离开组装风力机", listeners["离开组装风力机"] = () => SetPartObjState(PartObjState.Normal));
     }
     private void OnDisable()
     {
         // 取消订阅
-        EventManager.StopListening("组装风力机", () => SetPartObjState(PartObjState.OnEquipt));
-        EventManager.StopListening("离开组装风力机", () => SetPartObjState(PartObjState.Normal));
+        EventManager.StopListening("组装风力机", listeners["组装风力机"]);
+        EventManager.StopListening("离开组装风力机", listeners["离开组装风力机"]);
     }
 
     /// <summary>

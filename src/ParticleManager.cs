@@ -168,8 +168,7 @@ public class ParticleManager : MonoBehaviour
 
         float currentSpeed = throughMain.simulationSpeed;
 
-        // The target speed is read from the current speed, but assigning it each frame still gives
-        // a single +5 per run.
+        // The tunnel runs 5 faster than its current speed, and the speed is put back when it stops.
         float targetspeed = currentSpeed + 5;
 
         float time = 0;
@@ -190,6 +189,7 @@ public class ParticleManager : MonoBehaviour
 
         // 关闭粒子系统
         throughP.Stop();
+        throughMain.simulationSpeed = currentSpeed;
         throughP.gameObject.SetActive(false);
         EventManager.TriggerEvent("摄像头归位");
     }

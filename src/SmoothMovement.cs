@@ -78,12 +78,14 @@ public class SmoothMovement : MonoBehaviour
             {
                 target = cameraMove._targetPos;
                 lookAtTarget = cameraMove._lookTarget;
+                elapsedTime = 0f;                               //新的移动重新计时
             }
         }
     }
     //设置摄像头迁到启动点
     public void SetStartPos()
     {
+        target = null;                                  //停止正在进行的移动
         transform.position = startPos.position;       //复位
         transform.rotation = startPos.rotation;
     }

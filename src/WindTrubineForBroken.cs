@@ -94,11 +94,12 @@ public class WindTrubineForBroken : MonoBehaviour
 
     }
     /// <summary>
-    /// Every accident first resets the turbine, then waits three seconds before playing, so the
-    /// learner sees it intact.
+    /// Every accident first stops the one before, resets the turbine, then waits three seconds
+    /// before playing, so the learner sees it intact.
     /// </summary>
     public void OnBeforeExcuteBroken(UnityAction action)
     {
+        StopAllCoroutines();
         ResetAll();
         StartCoroutine(OnWaitAndExcute(3, action));
 
@@ -220,10 +221,13 @@ public class WindTrubineForBroken : MonoBehaviour
     public void StartFallDown()
     {
 
-        // The up part's current pose becomes its reset pose, so ResetAll after this restores the
-        // pose from the moment of the explosion.
-        upStartPos = upPart.position;
-        upStartRot = upPart.rotation;
+        // While the tower still shows, the up part is intact and its pose becomes the reset pose;
+        // after a fall the reset pose is kept.
+        if (outside.GetComponent<MeshRenderer>().enabled)
+        {
+            upStartPos = upPart.position;
+            upStartRot = upPart.rotation;
+        }
         upRb.isKinematic = false;
         downRb.isKinematic = true;
         outside.GetComponent<MeshRenderer>().enabled = false;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Events;
 
 /// <summary>
 /// 用在风力机组装场景的风力机
@@ -29,6 +30,8 @@ public class WindTurbineContr : MonoBehaviour
     public bool isForShow;
 
     public List<EquipPartGroupInfo> equipPartGroupInfos;
+    // 记下每个事件注册的委托，OnDisable 才能移除同一个实例
+    private readonly Dictionary<string, UnityAction> listeners = new Dictionary<string, UnityAction>();
     private void Awake()
     {
     }
@@ -53,7 +56,7 @@ public class WindTurbineContr : MonoBehaviour
         foreach (var part in windTurbinePartInfos)
         {
             // 有这个信息的时候，找到对应部件的种类，让对应部件设置成相应的模式
-            EventManager.StartListening(part.titleName, () => SetPartShowEffet(part.titleName));
+            EventManager.StartListening(part.titleName, listeners[part.titleName] = () => SetPartShowEffet(part.titleName));
 
 
         }
@@ -61,14 +64,14 @@ public class WindTurbineContr : MonoBehaviour
         boxRotateSpeed = 5;
 
         EventManager.StartListening("关闭粒子效果", OnStopRotate);
-        EventManager.StartListening("离开风力机介绍", () => SetHighlightMode(false));
+        EventManager.StartListening("离开风力机介绍", listeners["离开风力机介绍"] = () => SetHighlightMode(false));
 
         #region 组装数据统计
-        EventManager.StartListening("已安装塔架", () => SetEquipObj("已安装塔架"));
-        EventManager.StartListening("已安装叶片", () => SetEquipObj("已安装叶片"));
-        EventManager.StartListening("已安装轮毂", () => SetEquipObj("已安装轮毂"));
+        EventManager.StartListening("已安装塔架", listeners["已安装塔架"] = () => SetEquipObj("已安装塔架"));
+        EventManager.StartListening("已安装叶片", listeners["已安装叶片"] = () => SetEquipObj("已安装叶片"));
+        EventManager.StartListening("已安装轮毂", listeners["已安装轮毂"] = () => SetEquipObj("已安装轮毂"));
 
-        EventManager.StartListening("已安装机箱", () => SetEquipObj("已安装机箱"));
+        EventManager.StartListening("已安装机箱", listeners["已安装机箱"] = () => SetEquipObj("已安装机箱"));
 
         #endregion
     }
@@ -90,18 +93,17 @@ public class WindTurbineContr : MonoBehaviour
     }
     private void OnDisable()
     {
-        // These lambdas are new instances as well, so removal may not match the ones added in
-        // OnEnable.
+        SliderContr.SliderValueChanged -= ChangeBladeRotateSpeed;
         foreach (var part in windTurbinePartInfos)
         {
-            EventManager.StopListening(part.titleName, () => SetPartShowEffet(part.titleName));
+            EventManager.StopListening(part.titleName, listeners[part.titleName]);
         }
         EventManager.StopListening("关闭粒子效果", OnStopRotate);
-        EventManager.StopListening("离开风力机介绍", () => SetHighlightMode(false));
-        EventManager.StopListening("已安装塔架", () => SetEquipObj("已安装塔架"));
-        EventManager.StopListening("已安装叶片", () => SetEquipObj("已安装叶片"));
-        EventManager.StopListening("已安装轮毂", () => SetEquipObj("已安装轮毂"));
-        EventManager.StopListening("已安装机箱", () => SetEquipObj("已安装机箱"));
+        EventManager.StopListening("离开风力机介绍", listeners["离开风力机介绍"]);
+        EventManager.StopListening("已安装塔架", listeners["已安装塔架"]);
+        EventManager.StopListening("已安装叶片", listeners["已安装叶片"]);
+        EventManager.StopListening("已安装轮毂", listeners["已安装轮毂"]);
+        EventManager.StopListening("已安装机箱", listeners["已安装机箱"]);
     }
 
     // 调节旋转速度

@@ -16,7 +16,7 @@ public class Zoom : MonoBehaviour
 
 	void Awake() {
 		camera = GetComponent<Camera>();
-		if (camera) {
+		if (camera && currentZoom == 0) { // A zoomed preview's field of view is not the default
 			defaultFOV = camera.fieldOfView;
 		}
 	}

@@ -97,6 +97,12 @@ public class JobTests : SceneTest
         Run("click 实验", "click 实验准备");
         Near(Obj("摄像机起点").transform.position, Obj("主摄像机").transform.position);
         Assert.Equal(PartObjState.OnPartDetail, Get<PartObj>("叶片1").partObjState);
+
+        Run("click 风力机认知", "click 风力机介绍", "click 塔架", "click 组装风力机", "wait 2");
+        Near(Obj("摄像机起点").transform.position, Obj("主摄像机").transform.position);
+        var state = Get<PartObj>("机箱部件").partObjState;
+        Run("click 海上风力机场景按钮", "wait 11", "click 风力机介绍", "click 塔架");
+        Assert.Equal(state, Get<PartObj>("机箱部件").partObjState);
     }
 
     [Fact]
@@ -145,6 +151,8 @@ public class JobTests : SceneTest
         Near(-offset.normalized, line.transform.forward);
         Run("click 叶片结构响应分析", "click 实验原理", "click 实验准备");
         Assert.False(line.isPlaying);
+        EventManager.TriggerEvent("风速");
+        Assert.DoesNotContain("Coroutine couldn't be started", log.ToString());
     }
 
     [Fact]
@@ -182,6 +190,8 @@ public class JobTests : SceneTest
         Assert.Equal(200f, tower.mass);
         Assert.True(tower.transform.position.x < -4);
 
+        Run("click 机舱着火", "wait 1", "click 基础事故", "wait 2.5");
+        Assert.False(Get<ParticleSystem>("火").isPlaying);
         Run("click 机舱着火", "wait 0.5", "key V");
         Assert.False(up.isKinematic);
     }
@@ -263,7 +273,7 @@ public class JobTests : SceneTest
         Vector3 start = boat.position;
         Quaternion wheel = Obj("海上风力机风轮").transform.rotation;
         Run("move 0 1 1");
-        Assert.Equal(Get<BoatContr>("船").paddleForce * 0.98f, Get<Rigidbody>("船").velocity.z, 1);
+        Assert.Equal(Get<BoatContr>("船").paddleForce, Get<Rigidbody>("船").velocity.z, 1);
         Assert.True(boat.position.z > start.z);
         Run("move 1 0 1");
         Assert.Equal(10f, boat.eulerAngles.y, 1);
