@@ -89,21 +89,21 @@ public class ParticleManager : MonoBehaviour
     private void SetSpeedPPos(float _angle)     //设置风速粒子特效的位置
     {
         Debug.Log("来流攻角：" + _angle);
-        ParticleSystem.MainModule particleSystem = speedP.main;
+        ParticleSystem.MainModule speedMain = speedP.main;
         
         // rotatePs must contain at least one element, otherwise this line throws.
-        Quaternion fatherrotation = rotatePs[0].transform.rotation;
+        Quaternion emitterRotation = rotatePs[0].transform.rotation;
 
-        Quaternion rotation_girls = Quaternion.Euler(0, _angle, 0);
+        Quaternion angleRotation = Quaternion.Euler(0, _angle, 0);
 
         // The emitter's rotation is applied once, to its local forward turned by the angle.
-        Vector3 newposition = rotatePs[0].transform.position + fatherrotation * rotation_girls * Vector3.forward * length;
+        Vector3 newposition = rotatePs[0].transform.position + emitterRotation * angleRotation * Vector3.forward * length;
 
         speedP.transform.position = newposition;
 
         speedP.transform.LookAt(rotatePs[0].transform);
 
-        particleSystem.startLifetime = lifeTime;
+        speedMain.startLifetime = lifeTime;
     }
 
     private void OnEnable()
@@ -124,8 +124,8 @@ public class ParticleManager : MonoBehaviour
     }
     private void SetSpeed(float value)
     {
-        ParticleSystem.MainModule particleSystem = speedP.main;
-        particleSystem.simulationSpeed = value;
+        ParticleSystem.MainModule speedMain = speedP.main;
+        speedMain.simulationSpeed = value;
 
 
         // Slider value 10 gives blend 1, the full end gradient, and Color.Lerp clamps any larger
