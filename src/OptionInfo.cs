@@ -7,10 +7,10 @@ using UnityEngine.UI;
 public class OptionInfo : MonoBehaviour
 {
     Toggle toggle;
-    TMP_Text MP_Text;
+    TMP_Text optionText;
     private void Awake()
     {
-        MP_Text = GetComponentInChildren<TMP_Text>();
+        optionText = GetComponentInChildren<TMP_Text>();
         toggle = GetComponent<Toggle>();
     }
 
@@ -21,6 +21,6 @@ public class OptionInfo : MonoBehaviour
     public void SetOptionInfo(bool isChoose ,string content)
     {
         this.toggle.isOn = isChoose;
-        MP_Text.text = content;
+        optionText.text = content;
     }
 }
