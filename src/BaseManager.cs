@@ -19,8 +19,8 @@ public abstract class BaseManager<T> : MonoBehaviour where T : BaseManager<T>
                 _instance = FindObjectOfType<T>();
                 if (_instance == null)
                 {
-                    GameObject gameManager = new GameObject(typeof(T).Name);
-                    _instance = gameManager.AddComponent<T>();
+                    GameObject managerObject = new GameObject(typeof(T).Name);
+                    _instance = managerObject.AddComponent<T>();
                      
                 }
             }

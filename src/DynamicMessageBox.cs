@@ -34,11 +34,11 @@ public class DynamicMessageBox : MonoBehaviour
     {
         Vector2 newSize = new Vector2(backgroundRect.sizeDelta.x, messageText.preferredHeight + 20);
 
-        float currentPosNum = backgroundRect.position.y + backgroundRect.sizeDelta.y / 2;
+        float topEdgeY = backgroundRect.position.y + backgroundRect.sizeDelta.y / 2;
 
         backgroundRect.sizeDelta = newSize;
 
-        Vector3 newPos = new Vector3(backgroundRect.position.x, currentPosNum - backgroundRect.sizeDelta.y / 2, backgroundRect.position.z);
+        Vector3 newPos = new Vector3(backgroundRect.position.x, topEdgeY - backgroundRect.sizeDelta.y / 2, backgroundRect.position.z);
         backgroundRect.position = newPos;
     }
     // Update is called once per frame
